@@ -12,7 +12,7 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args)
         {
             name = className;
-            Debug.Log("new " + className + "(" + string.Join(", ", args.Select(Text)) + ")");
+            Debug.Log("new " + Written(className, args));
         }
 
         public void Call(string methodName, params object[] args) => Run(methodName, args);
@@ -28,10 +28,12 @@ namespace UnityEngine
 
         string Run(string methodName, object[] args)
         {
-            string call = name + "." + methodName + "(" + string.Join(", ", args.Select(Text)) + ")";
+            string call = Written(name + "." + methodName, args);
             Debug.Log(call);
             return call;
         }
+
+        static string Written(string callee, object[] args) => callee + "(" + string.Join(", ", args.Select(Text)) + ")";
 
         static T Made<T>(string name) => (T)(object)new AndroidJavaObject { name = name };
 

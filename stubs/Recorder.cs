@@ -49,7 +49,7 @@ namespace Moments
             frames.Clear();
         }
 
-        /// <summary>One frame encoded a frame, then the file written.</summary>
+        /// <summary>Encodes one GIF frame per engine frame, then writes the file.</summary>
         IEnumerator Encode(int id, RenderTexture[] shots)
         {
             OnPreProcessingDone();
