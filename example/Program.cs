@@ -70,6 +70,7 @@ Screen.height = 1920;
 Screen.dpi = 480;
 var ads = scene.ads;
 ads.topPos = true;
+ads.bannerID = "banner-unit";
 ads.inIt();
 ads.createBanner();
 ads.createPopup();

@@ -144,8 +144,10 @@ public class cameraTextureCapture : MonoBehaviour
             wid = 1080;
             hei = 1920;
         }
-        // A new 24-bit-depth target is made on every capture.
-        cam.targetTexture = new RenderTexture(wid, hei, 24);
+        // A new 24-bit-depth target is made on every capture; the previous one is destroyed.
+        Destroy(rt);
+        rt = new RenderTexture(wid, hei, 24);
+        cam.targetTexture = rt;
 
 
         yield return new WaitForEndOfFrame();
@@ -160,7 +162,11 @@ public class cameraTextureCapture : MonoBehaviour
         RenderTexture.active = cam.targetTexture;
         cam.Render();
         yield return new WaitForEndOfFrame();
-        // Same wid and hei as the render texture, so the Rect covers it exactly.
+        // The end of the frame resets RenderTexture.active, so it is set again before the read.
+        RenderTexture.active = cam.targetTexture;
+        // Same wid and hei as the render texture, so the Rect covers it exactly. The previous still
+        // is destroyed.
+        Destroy(outTex);
         outTex = new Texture2D(wid, hei);
         outTex.ReadPixels(new Rect(0, 0, wid, hei), 0, 0);
         outTex.Apply();

@@ -50,12 +50,12 @@ public class initAds : MonoBehaviour
             // Size in density-independent units is pixels / (dpi / 160). For example, 1080x1920 at
             // 480 dpi gives 360 wide and 640 / 2 = 320 high.
             Admob.Instance().showNativeBannerRelative(new AdSize((int)(Screen.width/(Screen.dpi / 160)),  (int)(Screen.height / (Screen.dpi / 160)) / 2)
-     , AdPosition.TOP_CENTER, 0, "YOUR_NATIVE_BANNER_AD_UNIT_ID", "defaultNativeBanner");
+     , AdPosition.TOP_CENTER, 0, bannerID, "defaultNativeBanner");
         }
         else
         {
            Admob.Instance().showNativeBannerRelative(new AdSize((int)(Screen.width / (Screen.dpi / 160)), (int)(Screen.height / (Screen.dpi / 160)) / 2)
-    , AdPosition.BOTTOM_CENTER, 0, "YOUR_NATIVE_BANNER_AD_UNIT_ID", "defaultNativeBanner");
+    , AdPosition.BOTTOM_CENTER, 0, bannerID, "defaultNativeBanner");
         }
     }
     public void RemoveBanner()

@@ -28,7 +28,7 @@ namespace UnityEngine
         public Camera worldCamera;
     }
 
-    public class Texture
+    public class Texture : Object
     {
         static int count;
         readonly int id = ++count;
@@ -49,7 +49,13 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height) : base(width, height) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : base(width, height) { }
-        public void ReadPixels(Rect source, int destX, int destY) { }
+        /// <summary>Reads from RenderTexture.active, or the screen when none is set.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            var from = RenderTexture.active;
+            if (source.x + source.width > (from?.width ?? Screen.width) || source.y + source.height > (from?.height ?? Screen.height))
+                Debug.Log("Trying to read pixel out of bounds");
+        }
         public void Apply() { }
     }
 

@@ -7,7 +7,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        public static implicit operator bool(Object o) => (object)o != null;
+        bool destroyed;
+        public static implicit operator bool(Object o) => (object)o != null && !o.destroyed;
+        public static void Destroy(Object obj) { if ((object)obj != null) obj.destroyed = true; }
     }
 
     public class GameObject : Object
@@ -117,6 +119,8 @@ namespace UnityEngine
                 if (!(routine.Current is WaitUntil wait && !wait.predicate()) && !routine.MoveNext())
                     coroutines.Remove(routine);
             foreach (var cam in Camera.all.ToList()) cam.Render();
+            // Once the frame is drawn, the screen is the active target again.
+            RenderTexture.active = null;
         }
 
         internal static void Send(GameObject target, string message, params object[] args)

@@ -31,6 +31,15 @@ public class CaptureTests
         Assert.Equal(new Vector3(0, 0, angle), capture.outputRT.transform.rotation.eulerAngles);
         Assert.Equal(capture.outputRT.transform.rotation, capture.outputRT2.transform.rotation);
         Assert.Contains("outputRT FSM event y", log.ToString());
+        Assert.DoesNotContain("out of bounds", log.ToString());
+
+        // A second capture destroys the first still and its render target.
+        var first = capture.myTex;
+        var target = capture.cam.targetTexture;
+        capture.captureCam();
+        Scene.Play(() => capture.myTex != first);
+        Assert.False(first || target);
+        Assert.True(capture.myTex && capture.cam.targetTexture);
     }
 
     [Fact]

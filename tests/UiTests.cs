@@ -29,9 +29,10 @@ public class UiTests
         var ads = new Scene().ads;
         var log = Log.Capture();
         ads.topPos = topPos;
+        ads.bannerID = "banner-unit";
         ads.inIt();
         ads.createBanner();
-        Assert.Contains($"showNativeBannerRelative 360x320 {position}", log.ToString());
+        Assert.Contains($"showNativeBannerRelative 360x320 {position} 0 banner-unit", log.ToString());
         Assert.Contains("onAdmobNativeBannerEvent---onAdLoaded", log.ToString());
     }
 
