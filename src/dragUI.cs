@@ -13,8 +13,8 @@ public class dragUI : MonoBehaviour ,  IBeginDragHandler, IEndDragHandler, IDrag
     private Vector3 globalMousePos;
     public GameObject dragOBJ;
     public bool onlyX = false;
-    private Vector3 oldVal;
-    private Vector3 gg;
+    private Vector3 grabOffset;
+    private Vector3 startMousePos;
     public Camera cam;
     private Vector3 startClick;
 
@@ -42,20 +42,20 @@ public class dragUI : MonoBehaviour ,  IBeginDragHandler, IEndDragHandler, IDrag
         {
 
             // z is always set to 0.
-            dragOBJ.transform.position = new Vector3(globalMousePos.x+oldVal.x, globalMousePos.y+oldVal.y, 0);
+            dragOBJ.transform.position = new Vector3(globalMousePos.x+grabOffset.x, globalMousePos.y+grabOffset.y, 0);
             behavior.SendEvent("y");
         }
     }
     public void OnBeginDrag(PointerEventData data)
     {
-        // Exceptions are discarded, so on failure oldVal keeps the previous drag's offset.
+        // Exceptions are discarded, so on failure grabOffset keeps the previous drag's offset.
         try
         {
-            if (RectTransformUtility.ScreenPointToWorldPointInRectangle(m_DraggingPlane, data.position, data.pressEventCamera, out gg))
+            if (RectTransformUtility.ScreenPointToWorldPointInRectangle(m_DraggingPlane, data.position, data.pressEventCamera, out startMousePos))
             {
                 // Grab offset, so the object does not jump to the pointer. For example, object at
                 // (100,50) and pointer at (90,40) gives (10,10).
-                oldVal = new Vector3(dragOBJ.transform.position.x - gg.x, dragOBJ.transform.position.y - gg.y, 0);
+                grabOffset = new Vector3(dragOBJ.transform.position.x - startMousePos.x, dragOBJ.transform.position.y - startMousePos.y, 0);
                 behavior.SendEvent("y");
             }
         }
