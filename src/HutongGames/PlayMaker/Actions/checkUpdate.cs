@@ -22,11 +22,11 @@ namespace HutongGames.PlayMaker.Actions
 
         IEnumerator checkversion()
         {
-            WWWForm vfrom = new WWWForm();
+            WWWForm form = new WWWForm();
 
-            vfrom.AddField("PackageID", packID.Value);
+            form.AddField("PackageID", packID.Value);
 
-              using (UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Post(urlPost.Value, vfrom))
+              using (UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Post(urlPost.Value, form))
                 {
                     yield return www.Send();
 
@@ -42,12 +42,12 @@ namespace HutongGames.PlayMaker.Actions
                     {
 
                     Debug.Log(www.downloadHandler.text);
-                    int pOut;
-                    // A body that is not an integer leaves pOut at 0, which gives noUpdate
+                    int parsedVersion;
+                    // A body that is not an integer leaves parsedVersion at 0, which gives noUpdate
                     // whenever versionOld is 0 or more.
-                    int.TryParse(www.downloadHandler.text, out pOut);
+                    int.TryParse(www.downloadHandler.text, out parsedVersion);
 
-                    versionNew.Value = pOut;
+                    versionNew.Value = parsedVersion;
                     yield return versionNew.Value;
                     // Equal versions count as no update.
                     if (versionNew.Value > versionOld.Value)
