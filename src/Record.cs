@@ -102,8 +102,7 @@ public class Record : MonoBehaviour
     {
         // A timestamp down to ten-thousandths of a second keeps file names unique between
         // recordings.
-        string u = DateTime.Now.ToString("yyyyMMddHHmmssffff");
-        return "MP4Capture-" + u;
+        return "MP4Capture-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
     }
 
     IEnumerator videoRecord()
