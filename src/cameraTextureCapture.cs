@@ -157,12 +157,10 @@ public class cameraTextureCapture : MonoBehaviour
         bt01.SetActive(false);
         bt02.SetActive(false);
         bt03.SetActive(false);
-        // ReadPixels reads from RenderTexture.active, so it must point at the target before the
-        // read.
-        RenderTexture.active = cam.targetTexture;
         cam.Render();
         yield return new WaitForEndOfFrame();
-        // The end of the frame resets RenderTexture.active, so it is set again before the read.
+        // ReadPixels reads from RenderTexture.active, so it must point at the target before the
+        // read. The end of the frame resets it, so it is set after the wait.
         RenderTexture.active = cam.targetTexture;
         // Same wid and hei as the render texture, so the Rect covers it exactly. The previous still
         // is destroyed.
