@@ -176,12 +176,9 @@ public class Record : MonoBehaviour
 
         Application.runInBackground = true;
         yield return new WaitUntil(() => Wid > 0 && Hei > 0);
-        if (Wid != 0 && Hei != 0)
-        {
-            // Width is fixed at 1080 and height keeps the Wid:Hei ratio, e.g. 1920x1080 gives 1080
-            // / 1.777… = 607.5, stored as 607.
-            colorBuffer = new Texture2D(1080, (int)(1080f / (Wid / Hei)), TextureFormat.RGB24, false);
-        }
+        // Width is fixed at 1080 and height keeps the Wid:Hei ratio, e.g. 1920x1080 gives 1080
+        // / 1.777… = 607.5, stored as 607.
+        colorBuffer = new Texture2D(1080, (int)(1080f / (Wid / Hei)), TextureFormat.RGB24, false);
         if (inputSize != null)
         {
             inputSize.GetComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1080f / (Wid / Hei));
